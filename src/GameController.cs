@@ -251,7 +251,7 @@ public class GameController : MonoBehaviour
                 dataInBlocks[a] = SaveMap.mapInGame[a];
                 if (SaveMap.mapInGame[a] != 0)
                 {
-                    CellsManager._instance.ActiveCell(_myColorBlocks[SaveMap.mapInGame[a]], a);
+                    CellsManager._instance.ActiveCell(_myColorBlocks[SaveMap.mapInGame[a] - 1], a);
                 }
             }
             _myScore = SaveMap.curScore;
@@ -811,13 +811,13 @@ public class GameController : MonoBehaviour
     public void SaveAndExit()
     {
         int[] _tempB = new int[3];
-        if (GenerateTemplateBlocks.blocksInBottoms[0] == null) _tempB[0] = 0;
+        if (GenerateTemplateBlocks.blocksInBottoms[0] == null) _tempB[0] = -1;
         else _tempB[0] = GenerateTemplateBlocks.blocksInBottoms[0].idBlock;
 
-        if (GenerateTemplateBlocks.blocksInBottoms[1] == null) _tempB[1] = 0;
+        if (GenerateTemplateBlocks.blocksInBottoms[1] == null) _tempB[1] = -1;
         else _tempB[1] = GenerateTemplateBlocks.blocksInBottoms[1].idBlock;
 
-        if (GenerateTemplateBlocks.blocksInBottoms[2] == null) _tempB[2] = 0;
+        if (GenerateTemplateBlocks.blocksInBottoms[2] == null) _tempB[2] = -1;
         else _tempB[2] = GenerateTemplateBlocks.blocksInBottoms[2].idBlock;
         SaveMap.SaveData(dataInBlocks, _myScore, _tempB);
     }

@@ -132,8 +132,8 @@ public class GenerateTemplateBlocks : MonoBehaviour
         //	Cap nhat ID
         if (SaveMap.isSaveData)
         {
-            // A slot value of 0 marks an empty slot, which gets no block and is not counted.
-            if (SaveMap.blockIngame[id] != 0)
+            // A slot value of -1 marks an empty slot, which gets no block and is not counted.
+            if (SaveMap.blockIngame[id] != -1)
             {
                 //	Lay thong tin cac block dang nam tren ban co de tao
                 blockPrefabs = (GameObject)Resources.Load("Prefabs/Blocks/Block" + SaveMap.blockIngame[id]);

@@ -16,6 +16,7 @@ public class SoundController : MonoBehaviour {
 		{
 			DontDestroyOnLoad(gameObject);
 			instance = this;
+			AudioListener.volume = PlayerPrefs.GetInt("MyMusic", 1);
 		}
 	}
 
