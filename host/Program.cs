@@ -55,7 +55,7 @@ static class Program
 			{
 				Run(words);
 			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is NullReferenceException)
 			{
 				Console.WriteLine("cannot run: " + line);
 			}
