@@ -156,6 +156,7 @@ namespace UnityEngine
 		internal static double now;
 		internal static int frameCount, sceneToLoad = -1;
 		static int _loading;
+		static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>A prefab: an asset outside the scene that Instantiate builds afresh each time.</summary>
 		public static GameObject Prefab(string path, Func<GameObject> build)
@@ -248,7 +249,9 @@ namespace UnityEngine
 		/// <summary>Calls the named method, which takes no parameters, if the behaviour's class has one.</summary>
 		internal static bool Call(MonoBehaviour b, string methodName)
 		{
-			MethodInfo method = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			MethodInfo method;
+			if (!_methods.TryGetValue((b.GetType(), methodName), out method))
+				_methods[(b.GetType(), methodName)] = method = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			if (method == null) return false;
 			try
 			{
