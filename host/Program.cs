@@ -156,14 +156,15 @@ static class Program
 			GameObject magic = GameController.instance.MagicBlock;
 			Console.WriteLine("preview " + (magic.activeSelf ? BoardCell(magic.transform.localPosition).ToString() : "-"));
 		}
-		foreach (GameObject o in Active(Engine.roots.ToList()))
+		List<GameObject> active = Active(Engine.roots.ToList()).ToList();
+		foreach (GameObject o in active)
 		{
 			Text text = o.GetComponent<Text>();
 			if (text) Console.WriteLine(o.name + ": " + text.text);
 			InputField input = o.GetComponent<InputField>();
 			if (input) Console.WriteLine(o.name + ": " + input.text);
 		}
-		Console.WriteLine(string.Join(" ", new[] { "active" }.Concat(_shown.Where(n => Active(Engine.roots.ToList()).Any(o => o.name == n)))));
+		Console.WriteLine(string.Join(" ", new[] { "active" }.Concat(_shown.Where(n => active.Any(o => o.name == n)))));
 	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)
