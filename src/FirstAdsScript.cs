@@ -101,7 +101,7 @@ public class FirstAdsScript : MonoBehaviour {
 	void closeAds()
 	{
        isLoadFirst = true;
-		isCompleteView = true;
+		isCompleteView = false;
 		SceneManager.LoadScene(1);
 	}
 
