@@ -80,13 +80,13 @@ public class FirstAdsScript : MonoBehaviour {
         		if(number%3==0)
         		{
 
-        			mynumber.text=(". .").ToString();
+        			mynumber.text=". .";
         		}
         		else if(number%3==1)
         		{
-        			mynumber.text=(". . .").ToString();
+        			mynumber.text=". . .";
         		}else{
-        			mynumber.text=(".").ToString();
+        			mynumber.text=".";
         		}
         		oldnumber=number;
                 if (number<=0)

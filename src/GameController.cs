@@ -751,11 +751,11 @@ public class GameController : MonoBehaviour
     {
         curPosition += firstCell * BlockScript.ClickScale;
 
-        indexX = (int)Math.Round((double)((curPosition.x - startX) / stepUp));
+        indexX = (int)Math.Round((curPosition.x - startX) / stepUp);
         if (indexX < 0 || indexX > 9)
             return -1;
 
-        indexY = (int)Math.Round((double)((curPosition.y - startY) / -stepUp));
+        indexY = (int)Math.Round((curPosition.y - startY) / -stepUp);
         if (indexY < 0 || indexY > 9)
             return -1;
 

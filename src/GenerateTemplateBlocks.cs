@@ -177,7 +177,7 @@ public class GenerateTemplateBlocks : MonoBehaviour
         }
         if (blockPrefabs != null)
         {
-            blockTemp = (GameObject)Instantiate(blockPrefabs);
+            blockTemp = Instantiate(blockPrefabs);
             blockTemp.transform.SetParent(transform);
             blockTemp.transform.localScale = Vector3.one;
             //Tham chieu toi CLAI OBJ

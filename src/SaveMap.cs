@@ -81,7 +81,7 @@ class SaveMap
             }
             string[] sstemp = PlayerPrefs.GetString("SaveData_tempData", string.Empty).Split(';');
             // Fields in order: flag, score, then the block ids of the three slots.
-            isSaveData = System.Convert.ToBoolean(sstemp[0].ToString());
+            isSaveData = System.Convert.ToBoolean(sstemp[0]);
             curScore = System.Convert.ToInt32(sstemp[1]);
             blockIngame[0] = System.Convert.ToInt32(sstemp[2]);
             blockIngame[1] = System.Convert.ToInt32(sstemp[3]);

@@ -34,7 +34,7 @@ public class SettingController : MonoBehaviour
 		PlayerPrefs.SetInt("MyMusic", isMusic ? 1 : 0);
 		SoundController.instance.PlayMusic (1, false);
 		// Muting sets the global listener volume, which silences all audio, not just music.
-		AudioListener.volume = (float)(isMusic ? 1 : 0);
+		AudioListener.volume = isMusic ? 1 : 0;
     }
 
     public void SaveGame()
