@@ -27,7 +27,7 @@ public class GuideController : MonoBehaviour
 	}
 
 	void OnEnable () {
-		EventDispatcherExtension.RegisterListener(this, EventID.GuideDone, delegate(Component sender, object param) {
+		this.RegisterListener(EventID.GuideDone, delegate(Component sender, object param) {
 			GuideDone ();
 		});
 	}
@@ -40,7 +40,7 @@ public class GuideController : MonoBehaviour
 	IEnumerator Show()
 	{
 		yield return new WaitForSeconds(1f);
-		EventDispatcherExtension.PostEvent(this, EventID.NeedGuide, isGuide);
+		this.PostEvent(EventID.NeedGuide, isGuide);
 		// Start points -210, 10 and 230 lie just right of the spawn slots at -220, 0 and 220.
 		_myhand.transform.localPosition = new Vector3 (-210f, -430);
 		_myhand.SetActive (true);
@@ -54,7 +54,7 @@ public class GuideController : MonoBehaviour
 			PlayerPrefs.SetInt("SEEN_GUIDE", 1);
 			gameObject.SetActive(false);
 		} else {
-			EventDispatcherExtension.PostEvent(this, EventID.NeedGuide, isGuide);
+			this.PostEvent(EventID.NeedGuide, isGuide);
 		}
 		// A hand that is still moving is stopped and hidden before the next step's animation
 		// starts. Its start slot depends on which earlier blocks were placed.
