@@ -42,7 +42,7 @@ public class GuideController : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		this.PostEvent(EventID.NeedGuide, isGuide);
 		// Start points -210, 10 and 230 lie just right of the spawn slots at -220, 0 and 220.
-		_myhand.transform.localPosition = new Vector3 (-210f, -430);
+		_myhand.transform.localPosition = new Vector3 (-210f, BlockScript.startY);
 		_myhand.SetActive (true);
 		iTween.MoveTo(_myhand, iTween.Hash("x",-45,"y",60,"islocal", true,"time", 2,"delay", 1.0F,"oncompletetarget", this.gameObject, "oncomplete", "CompleteGuide"));
 	}
@@ -64,9 +64,9 @@ public class GuideController : MonoBehaviour
 				CompleteGuide();
 			}
 			if (isSecondBlock) {
-				_myhand.transform.localPosition = new Vector3 (-210f, -430);
+				_myhand.transform.localPosition = new Vector3 (-210f, BlockScript.startY);
 			} else {
-				_myhand.transform.localPosition = new Vector3 (10f, -430);
+				_myhand.transform.localPosition = new Vector3 (10f, BlockScript.startY);
 			}
 			_myhand.SetActive (true);
 			iTween.MoveTo(_myhand, iTween.Hash("x",-45,"y",60,"islocal", true,"time", 2,"delay", 1.0F,"oncompletetarget", this.gameObject, "oncomplete", "CompleteGuide"));
@@ -77,12 +77,12 @@ public class GuideController : MonoBehaviour
 			}
 			if (isFirstBlock) {
 				if (isSecondBlock) {
-					_myhand.transform.localPosition = new Vector3 (230f, -430);
+					_myhand.transform.localPosition = new Vector3 (230f, BlockScript.startY);
 				} else {
-					_myhand.transform.localPosition = new Vector3 (10f, -430);
+					_myhand.transform.localPosition = new Vector3 (10f, BlockScript.startY);
 				}
 			} else {
-				_myhand.transform.localPosition = new Vector3 (-210f, -430);
+				_myhand.transform.localPosition = new Vector3 (-210f, BlockScript.startY);
 			}
 			_myhand.SetActive (true);
 			iTween.MoveTo(_myhand, iTween.Hash("x",65,"y",-35,"islocal", true,"time", 2,"delay", 1.0F,"oncompletetarget", this.gameObject, "oncomplete", "CompleteGuide"));
