@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class CellScript : MonoBehaviour
 {
-	private Image _sprite;
+	private Image _image;
 	private int _myIndex=-1;
 	public static bool isUseEffect;
 	private int counter;
@@ -40,9 +40,9 @@ public class CellScript : MonoBehaviour
 	}
 	public void UpdateImg(Sprite sprite, int _myIndex)
 	{
-		if (_sprite ==null)
-			_sprite = GetComponent<Image>();
-		_sprite.sprite = sprite;
+		if (_image ==null)
+			_image = GetComponent<Image>();
+		_image.sprite = sprite;
 		this._myIndex = _myIndex;
 	}
 	public bool DisableImg(int _LookIndex)
