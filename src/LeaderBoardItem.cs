@@ -23,22 +23,22 @@ public class LeaderBoardItem : MonoBehaviour
         _myScore.text = score;
     }
 
-    internal void SetMyData(int par)
+    internal void SetMyData(int slot)
     {
         transform.localScale = Vector3.one;
         // Rows step down 62 units each: slot 0 sits at y 300 and slot 9 at y -258.
-        transform.localPosition = new Vector3(0, StartItemY - par * stepItem);
+        transform.localPosition = new Vector3(0, StartItemY - slot * stepItem);
 
 		// Slots 0 to 2 show a sprite named by the slot number. Other slots show the rank number,
 		// slot + 1.
-		if (par > 2) {
+		if (slot > 2) {
 			_mySTT.gameObject.SetActive (true);
-			_mySTT.text = (par + 1).ToString ();
+			_mySTT.text = (slot + 1).ToString ();
 			_imgRank.gameObject.SetActive(false);
 		}
 		else {
 			if (_tempImgRank == null) {
-				_tempImgRank = Resources.Load<Sprite> ("Image/ranking/" + par);
+				_tempImgRank = Resources.Load<Sprite> ("Image/ranking/" + slot);
 			}
 			_imgRank.sprite = _tempImgRank;
 			_mySTT.gameObject.SetActive (false);
