@@ -136,11 +136,6 @@ static class Program
 		return found;
 	}
 
-	static int BoardCell(Vector3 position)
-	{
-		return (int)Math.Round((417 - position.y) / 68) * 10 + (int)Math.Round((position.x + 305) / 68);
-	}
-
 	static void Show()
 	{
 		if (CellsManager._instance)
@@ -148,13 +143,13 @@ static class Program
 			char[] board = Enumerable.Repeat('.', 100).ToArray();
 			foreach (Transform cell in CellsManager._instance.transform)
 				if (cell.gameObject.activeSelf)
-					board[BoardCell(cell.localPosition)] = cell.GetComponent<Image>().sprite.name[0];
+					board[GameController.instance.getIndexOfBlock(cell.localPosition, Vector3.zero)] = cell.GetComponent<Image>().sprite.name[0];
 			Console.WriteLine("board");
 			for (int row = 0; row < 10; row++)
 				Console.WriteLine(new string(board, row * 10, 10));
 			Console.WriteLine("slots " + string.Join(" ", GenerateTemplateBlocks.blocksInBottoms.Select(b => b ? b.idBlock.ToString() : "-")));
 			GameObject magic = GameController.instance.MagicBlock;
-			Console.WriteLine("preview " + (magic.activeSelf ? BoardCell(magic.transform.localPosition).ToString() : "-"));
+			Console.WriteLine("preview " + (magic.activeSelf ? GameController.instance.getIndexOfBlock(magic.transform.localPosition, Vector3.zero).ToString() : "-"));
 		}
 		List<GameObject> active = Active(Engine.roots.ToList()).ToList();
 		foreach (GameObject o in active)
